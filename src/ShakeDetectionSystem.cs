@@ -22,7 +22,7 @@ namespace CS_ShakeDetectionSystem
         {
             HttpClient Client = new HttpClient();
 
-            var Url = "https://kwatch-24h.net/EQLevel.json";
+            var Url = Environment.GetEnvironmentVariable("EQLEVEL_URL") ?? "https://kwatch-24h.net/EQLevel.json";
 
             string Json = await Client.GetStringAsync(Url);
 
