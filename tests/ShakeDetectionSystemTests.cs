@@ -98,7 +98,6 @@ namespace CS_ShakeDetectionSystem.Tests
         [Fact]
         public void StartShowsStandbyAndPutsTheEmbeddedFontOnTheRControls()
         {
-            Body = "{}";
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             form = new ShakeDetectionSystem();
             form.Show();
