@@ -18,6 +18,12 @@ namespace CS_ShakeDetectionSystem
                 components.Dispose();
             }
             base.Dispose(disposing);
+            // The font's memory goes last, after the controls and the collection that draw with it.
+            if (disposing)
+            {
+                fonts.Dispose();
+                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(destBuffer);
+            }
         }
 
         /// <summary>

@@ -18,10 +18,11 @@ namespace CS_ShakeDetectionSystem
     /// </summary>
     public class EarthquakeFeed
     {
+        // One client for every poll, so its connections are reused rather than piling up.
+        static HttpClient Client = new HttpClient();
+
         public static async Task<Root> Run()
         {
-            HttpClient Client = new HttpClient();
-
             var Url = Environment.GetEnvironmentVariable("EQLEVEL_URL") ?? "https://kwatch-24h.net/EQLevel.json";
 
             string Json = await Client.GetStringAsync(Url);
@@ -45,6 +46,11 @@ namespace CS_ShakeDetectionSystem
         private static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [In] ref uint pcFonts);
 
         private PrivateFontCollection fonts = new PrivateFontCollection();
+
+        /// <summary>
+        /// The font's bytes, which fonts draws from. Freed in Dispose, after fonts.
+        /// </summary>
+        IntPtr destBuffer;
 
         /// <summary>
         /// Index in Areas of the next area to show. The wrap below and the reset in
@@ -71,14 +77,13 @@ namespace CS_ShakeDetectionSystem
             // Polls once right away, so the first result does not wait for the 2000 ms interval.
             Detection_tm_Tick(sender, e);
             byte[] fontBuffer = Properties.Resources.Koruri_Bold;
-            IntPtr destBuffer = Marshal.AllocCoTaskMem(fontBuffer.Length);
+            destBuffer = Marshal.AllocCoTaskMem(fontBuffer.Length);
             System.Runtime.InteropServices.Marshal.Copy(fontBuffer, 0, destBuffer, fontBuffer.Length);
             uint i = 0;
             fonts.AddMemoryFont(destBuffer, Properties.Resources.Koruri_Bold.Length);
             // Also registers the font with GDI, because Label draws its text through GDI rather
             // than GDI+.
             AddFontMemResourceEx(destBuffer, (uint)Properties.Resources.Koruri_Bold.Length, IntPtr.Zero, ref i);
-            Marshal.FreeCoTaskMem(destBuffer);
             var controls = GetAllControls(this);
             foreach (var control in controls)
             {
@@ -103,8 +108,16 @@ namespace CS_ShakeDetectionSystem
             return (Control[])controls.ToArray(typeof(Control));
         }
 
+        /// <summary>
+        /// True while a fetch runs. Ticks meanwhile are skipped, so a slow fetch's older result
+        /// can't overwrite a newer one.
+        /// </summary>
+        bool fetching = false;
+
         private async void Detection_tm_Tick(object sender, EventArgs e)
         {
+            if (fetching) return;
+            fetching = true;
             try
             {
                 // The await resumes on the UI thread, so the controls can be updated directly
@@ -143,6 +156,7 @@ namespace CS_ShakeDetectionSystem
                 stand_by_pnl.Visible = true;
                 Console.WriteLine(ex);
             }
+            fetching = false;
         }
 
         /// <summary>
