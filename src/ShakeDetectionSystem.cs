@@ -27,8 +27,7 @@ namespace CS_ShakeDetectionSystem
 
             string Json = await Client.GetStringAsync(Url);
 
-            var room = (Root)new JsonSerializer().Deserialize(new JsonTextReader(new System.IO.StringReader(Json)), typeof(Root));
-            return room;
+            return (Root)new JsonSerializer().Deserialize(new JsonTextReader(new System.IO.StringReader(Json)), typeof(Root));
         }
     }
     public partial class ShakeDetectionSystem : Form
