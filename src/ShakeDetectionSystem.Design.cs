@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Net.Http;
 using System.Windows.Forms;
-using Newtonsoft.Json;
 
 namespace CS_ShakeDetectionSystem
 {
